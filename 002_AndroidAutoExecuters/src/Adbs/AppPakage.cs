@@ -1,0 +1,27 @@
+using System;
+
+namespace AndroidAuto.Executers.Adbs
+{
+    /// <summary>
+    /// get pakage and antity
+    /// </summary>
+    public class AppPakage
+    {
+        public string Pakage { get; set; }
+        public string Activity { get; set; }
+        /// <summary>
+        /// FromPath reverses this only when neither part contains '/'.
+        /// </summary>
+        public string Path { get => $"{Pakage}/{Activity}"; }
+        public static AppPakage FromPath(string path)
+        {
+            // A path without '/' throws; anything after a second '/' is dropped.
+            string[] k = path.Split('/');
+            return new AppPakage
+            {
+                Pakage = k[0],
+                Activity = k[1],
+            };
+        }
+    }
+}
