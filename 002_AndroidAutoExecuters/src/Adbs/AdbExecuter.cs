@@ -96,11 +96,12 @@ namespace AndroidAuto.Executers.Adbs
         }
         async Task<bool> IsRunningApp(string package)
         {
-            // pidof prints process ids, so any non-blank output counts as running.
+            // pidof prints process ids, so any non-blank output counts as running; no output
+            // (null) is not running.
             string cmd = $@"""pidof {package}"" ";
             string output = await ExecuteAdbShell(cmd);
 
-            return output.Trim().Length > 0;
+            return output?.Trim().Length > 0;
         }
         public async Task<string> InstallAppAsyc(string apkClipperPath)
         {
@@ -453,7 +454,7 @@ namespace AndroidAuto.Executers.Adbs
         public async Task<List<AppPackage>> FillActivityAsync(params AppPackage[] pakages)
         {
             // Takes the first package/activity text after the MAIN action line. Packages with no
-            // match are returned as given, in input order.
+            // match, or no output at all, are returned as given, in input order.
             string regex = @"([\w\.]+)\/[\w\.]+";
             List<AppPackage> result = new List<AppPackage>();
 
@@ -462,7 +463,7 @@ namespace AndroidAuto.Executers.Adbs
                 string cmd = $@"adb -s ""{IdDevice}"" shell dumpsys package " + item.Package + @" | grep -A 1 ""android.intent.action.MAIN"" ";
                 string output = await ExecuteAdbAsync(cmd);
 
-                Match m = Regex.Match(output, regex);
+                Match m = Regex.Match(output ?? "", regex);
 
                 if (m.Success)
                 {
