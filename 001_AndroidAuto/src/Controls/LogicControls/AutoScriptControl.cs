@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using AndroidAuto.Executers;
 using System.Windows.Forms;
 using AndroidAuto.Executers.Adbs;
-using AndroidAuto.Executers.LDPlayers;
 using AndroidAuto.Models.Implements;
 
 namespace AndroidAuto.Controls.LogicControls

@@ -27,7 +27,7 @@ namespace AndroidAuto.Controls.LogicControls
             label_current.Text = $"Version hiện tại: {version}\nVersion mới nhất: {lastest.Version}";
 
             var hasNewUpdate = await new UpdaterLibrary.UpdateExecuter().CheckForUpdateAsync(param, lastest);
-            MessageBox.Show(hasNewUpdate ? "Phiên bản của bạn là mới nhất!" : "Có bản cập nhật mới. " + param.CurrentVersion + " => " + lastest.Version);
+            MessageBox.Show(hasNewUpdate ? "Có bản cập nhật mới. " + param.CurrentVersion + " => " + lastest.Version : "Phiên bản của bạn là mới nhất!");
         }
 
         private UpdaterLibrary.UpdateParameter _getParam(out string version)
