@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace AndroidAuto.Tests
 {
@@ -29,9 +29,9 @@ namespace AndroidAuto.Tests
 
         public string Read(string name) => File.Exists(Path.Combine(Folder, name)) ? File.ReadAllText(Path.Combine(Folder, name)) : "";
 
-        public static bool WaitUntil(Func<bool> condition)
+        public static async Task<bool> WaitUntil(Func<bool> condition)
         {
-            for (int i = 0; i < 100; i++, Thread.Sleep(100))
+            for (int i = 0; i < 100; i++, await Task.Delay(100))
                 if (condition())
                     return true;
             return false;

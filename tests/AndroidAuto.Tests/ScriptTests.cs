@@ -1,0 +1,123 @@
+using AndroidAuto.Executers.Mails;
+using AndroidAuto.Models.Implements;
+using AndroidAuto.Models.Interfaces;
+using AndroidAuto.ScriptCreator.AutoActionControl;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AndroidAuto.Tests
+{
+    /// <summary>
+    /// A mail helper whose box never gets an address.
+    /// </summary>
+    public class NoMailHelper : IMailHelper
+    {
+        public string ServerName => "None";
+        public Task<IMailAccount> BeginEmailAsync(CancellationToken cancellationToken, string username = null) => Task.FromResult<IMailAccount>(null);
+        public Task<IMailMessage> WaitNewMailAsync(Func<IMailMessage, IMailMessage> onCheckMessage, CancellationToken cancellationToken) => null;
+        public IMailMessage GetOtpFb(IMailMessage mail) => null;
+        public void Dispose() { }
+    }
+
+    [Collection("UI")]
+    public class ScriptTests
+    {
+        static CreateEmailAutoAction Step(Type mailHelperType = null, EnumNotFound notFound = EnumNotFound.Error)
+        {
+            return new CreateEmailAutoAction { MailHelperType = mailHelperType ?? typeof(LocalMailHelper), PropertyName = "Email", NotFound = notFound };
+        }
+
+        static void RunList(Func<ListAutoActionControl, Task> test, params IAutoAction[] steps)
+        {
+            Ui.Run(() => new ListAutoActionControl(), async list =>
+            {
+                list.Config(null, null, typeof(AutoResult));
+                foreach (var step in steps)
+                    Assert.True(list.AddAutoAction(step));
+                await test(list);
+            });
+        }
+
+        static string[] Log(Control list) => Ui.Find<ListBox>(Ui.Find<ViewLogger>(list)).Items.Cast<string>().ToArray();
+        static string[] States(ListAutoActionControl list) => list.Scripter.AutoActions.Select(q => q.State.ToString()).ToArray();
+
+        [Fact]
+        public void RunAll_RunsEachStepInTurn_AndLogsTheAddress()
+        {
+            RunList(async list =>
+            {
+                Assert.Equal(2, Ui.Find<DataGridView>(list).RowCount);
+                var changes = new List<string>();
+                list.Scripter.OnActionUpdated += (s, step) => changes.Add(list.Scripter.AutoActions.IndexOf(step) + step.State.ToString());
+
+                await list.Run();
+
+                Assert.Equal(new[] { "0Waiting", "1Waiting", "0Running", "0Success", "1Running", "1Success" }, changes);
+                Assert.Equal(2, Log(list).Count(q => q.Contains("Email: user") && q.EndsWith("@" + LocalMailHelper.Domain)));
+                Assert.False(list.Scripter.State.IsRunning);
+            }, Step(), Step());
+        }
+
+        [Fact]
+        public void RunOneStep_AndRunFromAStep()
+        {
+            RunList(async list =>
+            {
+                var grid = Ui.Find<DataGridView>(list);
+                // A click on the Run button of the third row.
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 2) });
+                Assert.True(await Phone.WaitUntil(() => States(list).SequenceEqual(new[] { "None", "None", "Success" })));
+
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(q => q.Text == "Run At here").PerformClick();
+                Assert.True(await Phone.WaitUntil(() => States(list).SequenceEqual(new[] { "None", "Success", "Success" })));
+                Assert.Equal(3, Log(list).Length);
+            }, Step(), Step(), Step());
+        }
+
+        [Fact]
+        public void FailingStep_StopsTheRun_AndIsLogged_SkipGoesOn()
+        {
+            RunList(async list =>
+            {
+                await list.Run();
+
+                Assert.Equal(new[] { "Success", "Error", "Waiting" }, States(list));
+                Assert.Contains(Log(list), q => q.EndsWith("No email from None"));
+                Assert.Contains(Log(list), q => q.EndsWith("Error: No email from None"));
+                Assert.DoesNotContain(Log(list), q => q.Contains("Email: "));
+            }, Step(typeof(NoMailHelper), EnumNotFound.Skip), Step(typeof(NoMailHelper)), Step());
+        }
+
+        [Fact]
+        public void ExportThenImport_KeepsEachStep_RefusesOtherText()
+        {
+            string json = null;
+            RunList(list =>
+            {
+                json = list.ExportJson();
+                return Task.CompletedTask;
+            }, Step(), Step(typeof(NoMailHelper), EnumNotFound.Skip));
+
+            RunList(list =>
+            {
+                Assert.False(list.ImportJson("not a script"));
+                Assert.True(list.ImportJson(json));
+
+                var steps = list.Scripter.AutoActions.Cast<CreateEmailAutoAction>().ToArray();
+                Assert.Equal(new[] { typeof(LocalMailHelper), typeof(NoMailHelper) }, steps.Select(q => q.MailHelperType));
+                Assert.Equal(new[] { "Error", "Skip" }, steps.Select(q => q.NotFound.ToString()));
+                Assert.All(steps, q => Assert.Equal("Email", q.PropertyName));
+                Assert.Equal(2, Ui.Find<DataGridView>(list).RowCount);
+                return Task.CompletedTask;
+            });
+        }
+    }
+}
