@@ -59,9 +59,18 @@ namespace AndroidAuto.Tests
             viewer.CheckRun = true;
             var run = viewer.RunAsync(CancellationToken.None);
             Assert.True(await Phone.WaitUntil(() => addresses >= 2));
+            // Unticked and ticked again within the pause: the first loop ends and one loop goes on.
             viewer.CheckRun = false;
-            await run;
-            Assert.Equal("Run done!", viewer.LastMessage);
+            viewer.CheckRun = true;
+            Assert.True(await Phone.WaitUntil(() => run.IsCompleted));
+            int count = addresses;
+            Assert.True(await Phone.WaitUntil(() => addresses > count));
+
+            viewer.CheckRun = false;
+            Assert.True(await Phone.WaitUntil(() => viewer.LastMessage == "Run done!"));
+            count = addresses;
+            await Task.Delay(1500);
+            Assert.Equal(count, addresses);
         }
 
         public class SettingHelperTestSetting

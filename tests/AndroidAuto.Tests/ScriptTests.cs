@@ -97,7 +97,7 @@ namespace AndroidAuto.Tests
         }
 
         [Fact]
-        public void ExportThenImport_KeepsEachStep_RefusesOtherText()
+        public void ExportThenImport_KeepsEachStep_RefusesOtherText_PasteMakesACopy()
         {
             string json = null;
             RunList(list =>
@@ -115,7 +115,24 @@ namespace AndroidAuto.Tests
                 Assert.Equal(new[] { typeof(LocalMailHelper), typeof(NoMailHelper) }, steps.Select(q => q.MailHelperType));
                 Assert.Equal(new[] { "Error", "Skip" }, steps.Select(q => q.NotFound.ToString()));
                 Assert.All(steps, q => Assert.Equal("Email", q.PropertyName));
-                Assert.Equal(2, Ui.Find<DataGridView>(list).RowCount);
+                var grid = Ui.Find<DataGridView>(list);
+                Assert.Equal(2, grid.RowCount);
+
+                // Copy the first row, paste it before itself, then delete the pasted row.
+                foreach (var item in new[] { "Copy", "Paste", "Delete" })
+                {
+                    grid.ClearSelection();
+                    grid.Rows[0].Selected = true;
+                    grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(q => q.Text == item).PerformClick();
+                    if (item == "Paste")
+                    {
+                        var pasted = (CreateEmailAutoAction)list.Scripter.AutoActions[0];
+                        Assert.NotSame(steps[0], pasted);
+                        Assert.NotEqual(steps[0].Id, pasted.Id);
+                        Assert.Equal(typeof(LocalMailHelper), pasted.MailHelperType);
+                    }
+                }
+                Assert.Equal<IAutoAction>(steps, list.Scripter.AutoActions);
                 return Task.CompletedTask;
             });
         }

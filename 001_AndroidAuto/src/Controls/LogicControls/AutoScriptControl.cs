@@ -84,15 +84,16 @@ namespace AndroidAuto.Controls.LogicControls
             LastMessage = "Run";
             
 
-            // Linked so that either the caller's token or Stop ends the loop.
-            _tokenSource = CancellationTokenSource.CreateLinkedTokenSource(token);
-            // This fires on Stop as well as on caller cancellation. After either one, toggling
-            // CheckRun no longer restarts the loop.
-            _tokenSource.Token.Register(()=> {
+            // Linked so that either the caller's token or Stop ends the loop. The loop keeps its
+            // own source, so a pass that a later RunAsync replaced still ends.
+            var tokenSource = _tokenSource = CancellationTokenSource.CreateLinkedTokenSource(token);
+            // Only the caller's cancellation forgets the token. After Stop, checking CheckRun
+            // again restarts the loop.
+            token.Register(()=> {
                 _lastToken = null;
             });
             _lastToken = token;
-            while (!_tokenSource.Token.IsCancellationRequested)
+            while (!tokenSource.Token.IsCancellationRequested)
             {
                 // Caller cancellation leaves by exception, so "Run done!" is not reached in that
                 // case.
@@ -104,7 +105,7 @@ namespace AndroidAuto.Controls.LogicControls
                         AutoResult = ScriptAuto.CreateAutoResult(),
                         Executers = this.Executers ?? ScriptAuto.GetDefaultExecuters(),
                         Logger = this,
-                        Token = _tokenSource.Token
+                        Token = tokenSource.Token
                     };
                     // Each pass gets a fresh AutoResult and disposes its input afterwards.
                     using(actionInput)

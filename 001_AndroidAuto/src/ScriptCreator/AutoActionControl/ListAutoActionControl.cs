@@ -328,10 +328,16 @@ namespace AndroidAuto.ScriptCreator.AutoActionControl
             {
                 if (CutItem == null) return false;
                 var row = selected.FirstOrDefault();
-                // ToList copies the list but not the actions. The new Ids are written onto the
-                // held objects themselves.
-                var itemPaste = CutItem.ToList();
-                itemPaste.ForEach(q => q.Id = Guid.NewGuid());
+                // Each paste inserts new copies with their own Id and state, so the held steps stay
+                // as they were.
+                var itemPaste = CutItem.Select(q =>
+                {
+                    var copy = (IAutoAction)Activator.CreateInstance(q.GetType());
+                    q.FillValueTo(copy);
+                    copy.Id = Guid.NewGuid();
+                    copy.State = new AutoState();
+                    return copy;
+                }).ToList();
 
                 Scripter.UpdateActions(lst =>
                 {                        
