@@ -2,6 +2,7 @@ using ClassHelper;
 
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -37,8 +38,7 @@ namespace AndroidAuto.Executers.Cmds
         string Execute(string command, out Exception exception, string pathFileExecute = "cmd.exe");
     }
     /// <summary>
-    /// Output builds up in a field that is never reset, so reusing an instance appends to earlier
-    /// output.
+    /// Each run builds its own output, so an instance can be reused, or run two commands at once.
     /// </summary>
     public class CommandExecute : ICommandExecute
     {
@@ -64,13 +64,18 @@ namespace AndroidAuto.Executers.Cmds
         {
             return Task.Run(() =>
             {
-                return Execute(input, out _);
+                // A failure reaches the caller through the task.
+                string output = Execute(input, out Exception exception);
+                if (exception != null)
+                    throw exception;
+                return output;
             });
         }
 
         public string Execute(CommandExecuteInut input, out Exception exception)
         {
             exception = null;
+            string outputResult = null;
             try
             {
                 using (Process cmd = new Process())
@@ -92,8 +97,7 @@ namespace AndroidAuto.Executers.Cmds
                         cmdStartInfo.WorkingDirectory = input.WorkingDirectory;
 
                     cmd.StartInfo = cmdStartInfo;
-                    // When the flag is set, lines from the output event are appended to the same
-                    // field.
+                    // When the flag is set, lines from the output event are appended to the field.
                     if (input.CheckNeedCloseWhenOutput)
                         cmd.OutputDataReceived += Cmd_OutputDataReceived;
                     cmd.Start();
@@ -105,38 +109,38 @@ namespace AndroidAuto.Executers.Cmds
                     input.StreamError = input.StreamError ?? CommandExecuteInut.NoError;
 
                     byte[] oBuffer = new byte[1024];
-                    byte[] eBuffer = new byte[1024];
+                    char[] oChars = new char[Encoding.UTF8.GetMaxCharCount(oBuffer.Length)];
+                    // Keeps a character whose bytes are split between two reads whole.
+                    var oDecoder = Encoding.UTF8.GetDecoder();
 
-                    // Each stream is read once here, but the loop reads only stdout again, so
-                    // error text counts only if it comes in this first read.
+                    // The error stream is read to its end on its own task while stdout is read
+                    // here, so a command that fills either pipe is not left waiting.
+                    var eReadTask = new StreamReader(eBastaeStream, Encoding.UTF8).ReadToEndAsync();
                     var oread = oBaseStream.Read(oBuffer, 0, oBuffer.Length);
-                    var eread = eBastaeStream.Read(eBuffer, 0, eBuffer.Length);
 
-                    // The non-short-circuit | evaluates both counts.
-                    while (oread > 0 | eread > 0)
+                    while (oread > 0)
                     {
-
-                        var oString = BufferHelper.ConvertBufferToString(oBuffer, encoding: Encoding.UTF8);
-                        var eString = BufferHelper.ConvertBufferToString(eBuffer, encoding: Encoding.UTF8);
+                        // Only the bytes of this read are decoded.
+                        var oString = new string(oChars, 0, oDecoder.GetChars(oBuffer, 0, oread, oChars, 0));
 
                         if (oString.Trim().Length > 0)
                         {
-                            _outputResult += oString;
+                            outputResult += oString;
                         }
-
-                        // A handler that returns null falls back to an Exception with the same
-                        // text.
-                        if (eString.Trim().Length > 0)
-                            throw input.StreamError(eString) ?? new Exception(eString);
 
                         oread = oBaseStream.Read(oBuffer, 0, oBuffer.Length);
                     }
+
+                    var eString = eReadTask.Result;
+                    // A handler that returns null falls back to an Exception with the same text.
+                    if (eString.Trim().Length > 0)
+                        throw input.StreamError(eString) ?? new Exception(eString);
 
                     // The process is waited for only when the flag is off.
                     if (!input.CheckNeedCloseWhenOutput)
                         cmd.WaitForExit();
 
-                    return _outputResult;
+                    return outputResult;
                 }
             }
             catch (Exception e)
@@ -146,7 +150,7 @@ namespace AndroidAuto.Executers.Cmds
                 exception = e;
                 LogHelper.Log(e);
                 Console.WriteLine(e);
-                return _outputResult;
+                return outputResult;
             }
 
 
