@@ -32,7 +32,7 @@ namespace AndroidAuto.Executers.Adbs
 
         public async Task<bool> SetClipbroadAsync(string textContent, CancellationToken token)
         {
-            this.EnsureRunAppClipper(token);
+            await this.EnsureRunAppClipper(token);
             // Text goes inside single quotes for the device shell; each embedded quote becomes
             // '\'' (close, escaped quote, reopen), so it's is sent as 'it'\''s'. Null text sends
             // an empty pair of quotes.
@@ -43,7 +43,7 @@ namespace AndroidAuto.Executers.Adbs
         }
         public async Task<string> GetClipbroadAsync(CancellationToken token)
         {
-            this.EnsureRunAppClipper(token);
+            await this.EnsureRunAppClipper(token);
             string cmd = $"am broadcast -a clipper.get";
             string output = await this.ExecuteAdbShell(cmd);
             // The capture is greedy, so it runs to the last double quote in the reply. No match
@@ -52,20 +52,20 @@ namespace AndroidAuto.Executers.Adbs
 
             return match.Success ? match.Groups[1].Value : null;
         }
-        void EnsureRunAppClipper(CancellationToken token)
+        Task EnsureRunAppClipper(CancellationToken token)
         {
             AppPackage appClipper = AppPackage.FromPath("ca.zgrs.clipper/.Main");
             // The apk is found relative to the current working directory, not the assembly folder.
             string pathClipperApk = Path.Combine(Directory.GetCurrentDirectory(), @"Adbs\apks\clipper.apk");
 
-            this.EnsureRunApp(appClipper, pathClipperApk, token);
+            return this.EnsureRunApp(appClipper, pathClipperApk, token);
         }
         /// <summary>
         /// Installs the package when it is absent and starts it when no process is running. Each
         /// step is checked once after a fixed wait (1 s after install, 2 s after opening), and a
         /// failed check throws.
         /// </summary>
-        public async void EnsureRunApp(AppPackage appPakage, string pathApkFileToInstall, CancellationToken token)
+        public async Task EnsureRunApp(AppPackage appPakage, string pathApkFileToInstall, CancellationToken token)
         {
             bool installed = await IsInstalledApp(appPakage);
             token.ThrowIfCancellationRequested();
@@ -203,13 +203,13 @@ namespace AndroidAuto.Executers.Adbs
             var cmdShell = $"adb -s \"{IdDevice}\" shell am force-stop \"{pakage}\"";
             ExecuteAdbAsync(cmdShell);
         }
-        public void ClearCache(string pakage)
+        public async Task ClearCache(string pakage)
         {
             if (pakage == null)
                 return;
 
             var cmdShell = $"adb -s \"{IdDevice}\" shell pm clear \"{pakage}\"";
-            var output = ExecuteAdbAsync(cmdShell);
+            var output = await ExecuteAdbAsync(cmdShell);
         }
         public async Task<List<AppPackage>> GetRunningAppAsync()
         {
@@ -286,9 +286,11 @@ namespace AndroidAuto.Executers.Adbs
                 cmd.Start();
 
                 // Reads raw bytes and turns each CR LF pair back into LF, undoing the line-ending
-                // change the shell stream can make, which would damage the PNG bytes.
+                // change the shell stream can make, which would damage the PNG bytes. The raw
+                // bytes are kept for a shell that makes no such change.
                 var oBaseStream = cmd.StandardOutput.BaseStream;
                 List<byte> bytes = new List<byte>(1024);
+                List<byte> raw = new List<byte>(1024);
                 bool lastIsCr = false;
                 int readLen;
 
@@ -296,6 +298,7 @@ namespace AndroidAuto.Executers.Adbs
                 {
                     byte[] buffer = new byte[1024];
                     readLen = oBaseStream.Read(buffer, 0, buffer.Length);
+                    raw.AddRange(buffer.Take(readLen));
                     for (int i = 0; i < readLen; i++)
                     {
                         // lastIsCr carries across reads, so a CR at the end of one 1024-byte read
@@ -316,6 +319,11 @@ namespace AndroidAuto.Executers.Adbs
                     }
 
                 } while (readLen > 0);
+
+                // The PNG signature begins 89 'P' 'N' 'G' CR LF; a shell that changed LF into
+                // CR LF left CR CR LF there, so an LF at index 5 means the bytes came unchanged.
+                if (raw.Count > 5 && raw[5] == '\n')
+                    bytes = raw;
 
                 // Empty output returns null rather than an empty stream.
                 if (bytes.Any())

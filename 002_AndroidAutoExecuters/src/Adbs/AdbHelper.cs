@@ -17,7 +17,7 @@ namespace AndroidAuto.Executers.Adbs
     {
         string AdbExePath { get; set; }
         string IdDevice { get; set; }
-        void ClearCache(string pakage);
+        Task ClearCache(string pakage);
         Task<string> ExecuteAdbAsync(string cmd, bool skipWarning = true, System.Func<string, System.Exception> StreamError = null);
         void ForceStopApp(string pakage);
         Task<List<AppPackage>> GetOnlyPakagesAsync();
@@ -33,7 +33,7 @@ namespace AndroidAuto.Executers.Adbs
         Task<string> Click(Location location);
         Task CloseAllAppSwitcher();
         void CreateMyAdb();
-        void EnsureRunApp(AppPackage appPakage, string pathApkFileToInstall, CancellationToken token);
+        Task EnsureRunApp(AppPackage appPakage, string pathApkFileToInstall, CancellationToken token);
         Task<string> ExecuteAdbShell(string cmd, System.Func<string, System.Exception> StreamError = null);
         Task<string> GetClipbroadAsync(CancellationToken token);
         Task<ScreenSize?> GetScreenSize();
@@ -73,6 +73,10 @@ namespace AndroidAuto.Executers.Adbs
 
             string cmdExecute = cmd.Trim().Substring(4);
             string output = new CommandExecute().Execute(cmdExecute, out System.Exception exception, AdbExeOriginPath);
+            // No output at all gives the command's own failure. Output that came is read, though
+            // the tool may also have written to its error stream.
+            if (output == null)
+                throw exception;
 
             // Skips the header line and splits each remaining line on spaces; entries with a blank
             // IdDevice are dropped.
