@@ -91,7 +91,7 @@ namespace AndroidAuto.Tests
         }
 
         [Fact]
-        public async Task Updater_ChecksTheVersionInTheFile()
+        public async Task Updater_ChecksTheVersionInTheFile_TheWindowTellsOfANewOne()
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "{\"Version\": \"1.2.0.0\", \"Url\": \"package.zip\"}");
@@ -104,6 +104,10 @@ namespace AndroidAuto.Tests
             Assert.True(await updater.CheckForUpdateAsync(param, latest));
             param.CurrentVersion = "1.2.0.0";
             Assert.False(await updater.CheckForUpdateAsync(param, latest));
+
+            // The program is at 1.0.0.0.
+            Ui.Run(() => new CheckForUpdateControl { UrlGetInfoUpdate = param.UrlGetInfoUpdate }, async control =>
+                Assert.Equal("Có bản cập nhật mới. 1.0.0.0 => 1.2.0.0", await Ui.Answer(DialogResult.OK)));
         }
 
         [Fact]

@@ -25,6 +25,18 @@ namespace AndroidAuto.Tests
         public void Dispose() { }
     }
 
+    /// <summary>
+    /// A mail helper whose box never comes: it waits until the run is cancelled.
+    /// </summary>
+    public class WaitMailHelper : NoMailHelper, IMailHelper
+    {
+        public new async Task<IMailAccount> BeginEmailAsync(CancellationToken cancellationToken, string username = null)
+        {
+            await Task.Delay(Timeout.Infinite, cancellationToken);
+            return null;
+        }
+    }
+
     [Collection("UI")]
     public class ScriptTests
     {
@@ -70,9 +82,12 @@ namespace AndroidAuto.Tests
             RunList(async list =>
             {
                 var grid = Ui.Find<DataGridView>(list);
-                // A click on the Run button of the third row.
-                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 2) });
+                // Under a filter that shows the third step alone, a click on its Run button.
+                list.Scripter.AutoActions[2].NameAction = "Last";
+                Ui.Find<TextBox>(list).Text = "Last";
+                typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
                 Assert.True(await Phone.WaitUntil(() => States(list).SequenceEqual(new[] { "None", "None", "Success" })));
+                Ui.Find<TextBox>(list).Text = "";
 
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
@@ -80,6 +95,26 @@ namespace AndroidAuto.Tests
                 Assert.True(await Phone.WaitUntil(() => States(list).SequenceEqual(new[] { "None", "Success", "Success" })));
                 Assert.Equal(3, Log(list).Length);
             }, Step(), Step(), Step());
+        }
+
+        [Fact]
+        public void RunAtHere_WhileRunning_CancelLeavesTheRunAlone()
+        {
+            RunList(async list =>
+            {
+                var grid = Ui.Find<DataGridView>(list);
+                var run = list.Run();
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                var answer = Ui.Answer(DialogResult.Cancel);
+                grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(q => q.Text == "Run At here").PerformClick();
+
+                Assert.Equal("Đang chạy, bạn muốn dừng?", await answer);
+                await Task.Delay(500);
+                Assert.Equal(new[] { "Running", "Waiting" }, States(list));
+                await list.Stop(true);
+                Assert.True(await Phone.WaitUntil(() => run.IsCompleted));
+            }, Step(typeof(WaitMailHelper)), Step());
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -67,6 +68,23 @@ namespace AndroidAuto.Tests
                 form?.Close();
             }));
             done.Task.GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// Waits for a message box, closes it with the answer given and returns its text.
+        /// </summary>
+        public static async Task<string> Answer(DialogResult answer)
+        {
+            for (int i = 0; i < 100; i++, await Task.Delay(100))
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(q => q.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    box.DialogResult = answer;
+                    return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                }
+            }
+            return null;
         }
 
         public static T Find<T>(Control root) where T : Control

@@ -62,14 +62,12 @@ namespace AndroidAuto.ScriptCreator.AutoActionControl
             dataGridView1.Invalidate();
             if (e == null) return;
             if (dataGridView1.RowCount <= 0) return;
-            // This index comes from the full action list, while the grid may be showing a filtered
-            // subset.
-            var currentRowIndex = Scripter.AutoActions.IndexOf(e);
+            // The step's row in the grid, which may be showing a filtered subset.
+            var currentRowIndex = ((BindingList<IAutoAction>)dataGridView1.DataSource).IndexOf(e);
             if (currentRowIndex.IsBetween(0, dataGridView1.RowCount - 1))
             {
-                // Advances only while at least two rows follow. With 5 rows, step 2 moves the
-                // cursor to row 3, but steps 3 and 4 keep it where it is.
-                if (currentRowIndex < dataGridView1.RowCount - 2) currentRowIndex++;
+                // Advances to the next row while one follows; the last row keeps the cursor.
+                if (currentRowIndex < dataGridView1.RowCount - 1) currentRowIndex++;
                 dataGridView1.CurrentCell = dataGridView1.Rows[currentRowIndex].Cells[0];
             }
         }
@@ -101,7 +99,8 @@ namespace AndroidAuto.ScriptCreator.AutoActionControl
                     // afterwards.
                     using (CurrentInput = GetActionInput())
                     {
-                        await Scripter.TestAt(e.RowIndex, CurrentInput);
+                        // The clicked row's step, found in the full list.
+                        await Scripter.TestAt(Scripter.AutoActions.IndexOf(data), CurrentInput);
                     }
                 }
             }            
@@ -400,7 +399,8 @@ namespace AndroidAuto.ScriptCreator.AutoActionControl
             });
             // An index of -1 means nothing was selected or the row is no longer in the list.
             if (index < 0) return;
-            await Stop(false);
+            // Declining to stop a running script leaves it running alone.
+            if (!await Stop(false)) return;
             _tokenSource = new CancellationTokenSource();
             using (CurrentInput = GetActionInput())
             {
