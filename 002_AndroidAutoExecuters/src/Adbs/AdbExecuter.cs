@@ -209,7 +209,7 @@ namespace AndroidAuto.Executers.Adbs
                 return;
 
             var cmdShell = $"adb -s \"{IdDevice}\" shell pm clear \"{pakage}\"";
-            var output = await ExecuteAdbAsync(cmdShell);
+            await ExecuteAdbAsync(cmdShell);
         }
         public async Task<List<AppPackage>> GetRunningAppAsync()
         {

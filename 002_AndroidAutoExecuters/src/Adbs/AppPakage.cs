@@ -3,7 +3,7 @@ using System;
 namespace AndroidAuto.Executers.Adbs
 {
     /// <summary>
-    /// get pakage and antity
+    /// An app's package and its activity.
     /// </summary>
     public class AppPakage
     {
@@ -16,11 +16,11 @@ namespace AndroidAuto.Executers.Adbs
         public static AppPakage FromPath(string path)
         {
             // A path without '/' throws; anything after a second '/' is dropped.
-            string[] k = path.Split('/');
+            string[] paths = path.Split('/');
             return new AppPakage
             {
-                Pakage = k[0],
-                Activity = k[1],
+                Pakage = paths[0],
+                Activity = paths[1],
             };
         }
     }

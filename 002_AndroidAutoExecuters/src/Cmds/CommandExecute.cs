@@ -160,7 +160,6 @@ namespace AndroidAuto.Executers.Cmds
         {
             if (e.Data != null)
             {
-                Process cmd = (Process)sender;
                 _outputResult += e.Data;
             }
         }
