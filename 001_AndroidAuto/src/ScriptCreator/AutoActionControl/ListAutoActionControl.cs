@@ -345,7 +345,7 @@ namespace AndroidAuto.ScriptCreator.AutoActionControl
                     lst.InsertRange(index, itemPaste);
                     return lst;
                 });
-                return await Task.FromResult(true);
+                return true;
             });
         }
 
